@@ -1,0 +1,10 @@
+namespace Com.Google.Android.Gms.Common.Api
+{
+	/// <summary>
+	/// Every result exposes its Status.
+	/// </summary>
+	public interface Result
+	{
+		Status getStatus();
+	}
+}
