@@ -3,6 +3,7 @@ using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
+using SavedGame = GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine.UI;
 using System;
 
