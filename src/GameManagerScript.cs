@@ -175,7 +175,7 @@ public class GameManagerScript : MonoBehaviour
             PlayerPrefs.SetInt("currentBestScore", myScore);
             bestScoreGUI.text = "Best Score: " + PlayerPrefs.GetInt("currentBestScore").ToString();
             pauseBestScoreGUI.text = "Best Score: " + PlayerPrefs.GetInt("currentBestScore").ToString();
-            GooglePlayScript.AddScoreToLeaderboard("YOUR_LEADERBOARD_ID", PlayerPrefs.GetInt("currentBestScore"));
+            GooglePlayScript.AddScoreToLeaderboard(GPGSIds.leaderboard_best_score, PlayerPrefs.GetInt("currentBestScore"));
 
             BestScoreAchievementsUpdate();
 

@@ -39,7 +39,7 @@ public class GooglePlayScript : MonoBehaviour
         Social.localUser.Authenticate((bool success) => {
             if (success) {
                 LoadData();
-                AddScoreToLeaderboard("CgkIk_62rpYfEAIQAA", PlayerPrefs.GetInt("currentBestScore"));
+                AddScoreToLeaderboard(GPGSIds.leaderboard_best_score, PlayerPrefs.GetInt("currentBestScore"));
                 gButton.GetComponent<Image>().color = new Color32(255, 255, 255, 110);
                 Debug.Log("CONNECTED");
 
@@ -59,7 +59,7 @@ public class GooglePlayScript : MonoBehaviour
             Debug.Log("CONNECTED");
             gButton.GetComponent<Image>().color = new Color32(255, 255, 255, 110);
             LoadData();
-            AddScoreToLeaderboard("CgkIk_62rpYfEAIQAA", PlayerPrefs.GetInt("currentBestScore"));
+            AddScoreToLeaderboard(GPGSIds.leaderboard_best_score, PlayerPrefs.GetInt("currentBestScore"));
             Debug.Log("Saving current data or exporting from cloud");
         } else {
             Debug.Log("NOPE");
