@@ -376,6 +376,7 @@ public class ShopManagerScript : MonoBehaviour {
         //Turn rain on
         rainQuad.SetActive(SaveManager.Instance.state.isRaining);
         //Change the obstacle sprite
+        obstSkin = obstacleSkins[index];
         obstacleSpriteBot.sprite = obstacleSkins[index];
         obstacleSpriteTop.sprite = obstacleSkins[index];
 
