@@ -28,7 +28,7 @@ public abstract class GameTest : IDisposable
         return Capture(() => { foreach (string command in commands) Program.Run(command); });
     }
 
-    static string Capture(Action action)
+    protected static string Capture(Action action)
     {
         TextWriter console = Console.Out;
         var output = new StringWriter();
