@@ -98,21 +98,17 @@ namespace GooglePlayGames
 
         public void ShowAchievementsUI()
         {
-            Signed(() =>
-            {
-                Console.WriteLine("Play Games achievements:");
-                foreach (string id in record.Steps.Keys.Union(record.Unlocked))
-                    Console.WriteLine("  " + id + ": " + GetAchievement(id).CurrentSteps + " steps, " + (record.Unlocked.Contains(id) ? "unlocked" : "locked"));
-            });
+            if (!authenticated) return;
+            Console.WriteLine("Play Games achievements:");
+            foreach (string id in record.Steps.Keys.Union(record.Unlocked))
+                Console.WriteLine("  " + id + ": " + GetAchievement(id).CurrentSteps + " steps, " + (record.Unlocked.Contains(id) ? "unlocked" : "locked"));
         }
 
         public void ShowLeaderboardUI()
         {
-            Signed(() =>
-            {
-                Console.WriteLine("Play Games leaderboards:");
-                foreach (var board in record.Scores) Console.WriteLine("  " + board.Key + ": best score " + board.Value);
-            });
+            if (!authenticated) return;
+            Console.WriteLine("Play Games leaderboards:");
+            foreach (var board in record.Scores) Console.WriteLine("  " + board.Key + ": best score " + board.Value);
         }
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy,

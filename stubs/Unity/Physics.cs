@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Static }
 
     public class Rigidbody2D : Component
     {
@@ -40,7 +40,7 @@ namespace UnityEngine
             List<GameObject> active = Engine.Active();
             foreach (Rigidbody2D body in active.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null && b.bodyType != RigidbodyType2D.Static))
             {
-                if (body.bodyType == RigidbodyType2D.Dynamic) body.velocity.y -= gravity * body.gravityScale * dt;
+                body.velocity.y -= gravity * body.gravityScale * dt;
                 body.transform.position = body.transform.position + (Vector3)body.velocity * dt;
             }
             BoxCollider2D[] boxes = active.SelectMany(o => o.components).OfType<BoxCollider2D>().Where(c => c.enabled).ToArray();
