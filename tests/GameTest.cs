@@ -14,7 +14,6 @@ public abstract class GameTest : IDisposable
     {
         Engine.dataFolder = data;
         Environment.SetEnvironmentVariable("PLAY_GAMES_DECLINE", null);
-        UnityEngine.Random.InitState(3);
     }
 
     /// <summary>Starts the game anew, as a device would, runs the commands and returns what was printed.</summary>
