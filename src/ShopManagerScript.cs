@@ -185,8 +185,8 @@ public class ShopManagerScript : MonoBehaviour {
 
         //Upscale chosen SKin button and set to desired scale
         //Upscale to movable SKIN selection
-        skinsPanel.GetChild(currentIndex).GetComponent<RectTransform>().localScale = Vector3.one * 1.4f;
         skinsPanel.GetChild(selectedSkinIndex).GetComponent<RectTransform>().localScale = Vector3.one;
+        skinsPanel.GetChild(currentIndex).GetComponent<RectTransform>().localScale = Vector3.one * 1.4f;
         Debug.Log("Selecting skin button: " + currentIndex);
 
         selectedSkinIndex = currentIndex;
@@ -231,8 +231,8 @@ public class ShopManagerScript : MonoBehaviour {
 
         //Upscale chosen Background button and set to desired scale
         //Upscale to movable BACKGROUND selection
-        backgroundsPanel.GetChild(currentIndex).GetComponent<RectTransform>().localScale = Vector3.one * 0.9f;
         backgroundsPanel.GetChild(selectedBackgroundIndex).GetComponent<RectTransform>().localScale = Vector3.one * 0.7f;
+        backgroundsPanel.GetChild(currentIndex).GetComponent<RectTransform>().localScale = Vector3.one * 0.9f;
         Debug.Log("Selecting background button: " + currentIndex);
 
         selectedBackgroundIndex = currentIndex;

@@ -16,6 +16,8 @@ public class ShopTests : GameTest
     public void BuyingASkinTakesItsCostSetsItAndABoughtSkinCanBeSetAgain()
     {
         ShopWith(200);
+        Run("click Skin 0");
+        Assert.Equal(1.4f, Find<RectTransform>("Skin 0").localScale.x);
         Assert.Contains("Sound: SelectSound", Run("click Skin 3"));
         Assert.Equal("Buy:50", TextOf("TextSkins"));
         Assert.Contains("Sound: PurchaseSound", Run("click Button Check Skins"));
@@ -53,6 +55,8 @@ public class ShopTests : GameTest
     public void BuyingABackgroundSetsItsMaterialRainAndObstacleSkin()
     {
         ShopWith(200);
+        Run("click Background 0");
+        Assert.Equal(0.9f, Find<RectTransform>("Background 0").localScale.x);
         Run("click Background 2");
         Assert.Equal("Buy:150", TextOf("TextBackgrounds"));
         Assert.Contains("Sound: PurchaseSound", Run("click Button Check Backgrounds"));
