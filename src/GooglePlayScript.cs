@@ -249,9 +249,9 @@ public class GooglePlayScript : MonoBehaviour
         
         int localBestScore = PlayerPrefs.GetInt("currentBestScore");
 
-        if(PlayerPrefs.GetInt("IsFirstTime")==1) {
+        if(PlayerPrefs.GetInt("IsFirstTime")==1 || Int32.Parse(splitArray[1])>localBestScore) {
             PlayerPrefs.SetInt("IsFirstTime", 0);
-            Debug.Log("First time playing");
+            Debug.Log("First time playing or better cloud save");
 
             if(Int32.Parse(splitArray[1])>localBestScore) {
                 Debug.Log("Successful data compare");

@@ -47,7 +47,7 @@ public class PlayGamesTests : GameTest
     }
 
     [Fact]
-    public void ANewDeviceTakesTheBetterCloudSaveAndABetterLocalOneGoesUp()
+    public void ADeviceTakesTheBetterCloudSaveAndABetterLocalOneGoesUp()
     {
         InGame("tap");
         State.energyPoints = 42;
@@ -55,13 +55,21 @@ public class PlayGamesTests : GameTest
         Run("wait 2");
         Assert.EndsWith("|4", Cloud());
 
-        File.Delete(Path.Combine(data, "prefs.json"));
+        string prefs = Path.Combine(data, "prefs.json");
+        string firstDevice = File.ReadAllText(prefs);
+        File.Delete(prefs);
         Assert.Contains("Last Cloud Save Load Succeed!", InGame("wait 0.1"));
         Assert.Equal("Best Score: 4", GameManagerScript.Instance.bestScoreGUI.text);
         Assert.Equal("Energy Points: 42", GameManagerScript.Instance.epPauseText.text);
 
         PlayerPrefs.SetInt("currentBestScore", 9);
         InGame();
+        Assert.EndsWith("|9", Cloud());
+
+        // The first device, which played here before, takes the better cloud save too.
+        File.WriteAllText(prefs, firstDevice);
+        InGame("tap", "wait 2");
+        Assert.Equal("Best Score: 9", GameManagerScript.Instance.bestScoreGUI.text);
         Assert.EndsWith("|9", Cloud());
     }
 
