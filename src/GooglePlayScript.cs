@@ -395,6 +395,11 @@ public class GooglePlayScript : MonoBehaviour
     }
 
     void OnSavedGameDataWritten (SavedGameRequestStatus status, ISavedGameMetadata game) {
-        Debug.Log("Succesfully Updated Cloud Save");
+        if(status == SavedGameRequestStatus.Success) {
+            Debug.Log("Succesfully Updated Cloud Save");
+        }
+        else {
+            Debug.Log("Cloud Save Update Failed");
+        }
     }
 }
