@@ -9,7 +9,7 @@ public class ObstacleScript : MonoBehaviour
     private GameManagerScript gameManager;
     private PlayerScript playerScript;
     public bool topObst;
-    float i = 1f;
+    float verticalSpeed = 1f;
     
     void Start() {
         thePlayer = GameObject.Find("Player Light");
@@ -32,13 +32,13 @@ public class ObstacleScript : MonoBehaviour
         }
         else {
             if(topObst) {
-                myRigidBody.velocity = new Vector2(-2.5f, i);
+                myRigidBody.velocity = new Vector2(-2.5f, verticalSpeed);
             }
             else {
-                myRigidBody.velocity = new Vector2(-2.5f, -i);
+                myRigidBody.velocity = new Vector2(-2.5f, -verticalSpeed);
             }
 
-            i *= 1.05f;
+            verticalSpeed *= 1.05f;
         }
 
         if(this.transform.position.x <= -12f || this.transform.position.y <= -12f || this.transform.position.y >= 12f) {
