@@ -238,7 +238,7 @@ public class GooglePlayScript : MonoBehaviour
         string[] splitArray;
 
         if(cloudData !="0") {
-            splitArray = cloudData.Split(char.Parse("|"));
+            splitArray = cloudData.Split('|');
             Debug.Log("Setting data to cloud data and splitting");
         }
         else {
