@@ -249,7 +249,7 @@ public class GooglePlayScript : MonoBehaviour
         
         int localBestScore = PlayerPrefs.GetInt("currentBestScore");
 
-        if(PlayerPrefs.GetInt("IsFirstTime")==1 || Int32.Parse(splitArray[1])>localBestScore) {
+        if(PlayerPrefs.GetInt("IsFirstTime")==1 || (!SaveManager.Instance.isNewSave && Int32.Parse(splitArray[1])>localBestScore)) {
             PlayerPrefs.SetInt("IsFirstTime", 0);
             Debug.Log("First time playing or better cloud save");
 

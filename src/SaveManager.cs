@@ -6,6 +6,8 @@ public class SaveManager : MonoBehaviour
 
     public static SaveManager Instance { get; set; }
 
+    public bool isNewSave { get; private set; }
+
     public GooglePlayScript gpGames;
 
     public GameManagerScript gmScript;
@@ -19,6 +21,7 @@ public class SaveManager : MonoBehaviour
             state = new Save();
             PlayerPrefs.SetString("save", Helper.Serialize(state));
             PlayerPrefs.SetInt("currentBestScore",0);
+            isNewSave = true;
             
             Debug.Log("No save file found, creating a new one or exporting from cloud");
         }

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -39,6 +42,13 @@ public abstract class GameTest : IDisposable
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     protected static string TextOf(string name) { return Find<Text>(name).text; }
+
+    /// <summary>The data of the one cloud save.</summary>
+    protected string Cloud()
+    {
+        JsonElement saves = JsonDocument.Parse(File.ReadAllText(Path.Combine(data, "playgames.json"))).RootElement.GetProperty("Saves");
+        return Encoding.ASCII.GetString(saves.EnumerateObject().Single().Value.GetProperty("Data").GetBytesFromBase64());
+    }
 
     protected static Save State { get { return SaveManager.Instance.state; } }
 

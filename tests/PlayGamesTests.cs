@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Text;
-using System.Text.Json;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,12 +7,6 @@ using Xunit;
 public class PlayGamesTests : GameTest
 {
     static float GoogleButtonAlpha { get { return Find<GooglePlayScript>("GameManager").gButton.GetComponent<Image>().color.a; } }
-
-    string Cloud()
-    {
-        JsonElement saves = JsonDocument.Parse(File.ReadAllText(Path.Combine(data, "playgames.json"))).RootElement.GetProperty("Saves");
-        return Encoding.ASCII.GetString(saves.EnumerateObject().Single().Value.GetProperty("Data").GetBytesFromBase64());
-    }
 
     [Fact]
     public void SignInAtStartSignOutAndSignInAgainFromThePanel()

@@ -17,6 +17,18 @@ public class SaveTests : GameTest
         Assert.False(PlayerPrefs.HasKey("save"));
         Assert.Contains("No save file found", InGame());
         Assert.Equal(0, State.energyPoints);
+
+        // Signed in, with a better score in the cloud: the reset save is kept and goes up.
+        State.energyPoints = 120;
+        Run("tap");
+        GameManagerScript.Instance.myScore = 5;
+        Run("wait 2");
+        Assert.EndsWith("|5", Cloud());
+        Run("click Settings", "click Reset Save");
+        InGame("tap", "wait 2");
+        Assert.Equal(0, State.energyPoints);
+        Assert.Equal("Best Score: 0", GameManagerScript.Instance.bestScoreGUI.text);
+        Assert.EndsWith("|0", Cloud());
     }
 
     [Fact]
